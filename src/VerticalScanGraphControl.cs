@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using LidarWare.LUCDUXClient;
-using Microsoft.Research.DynamicDataDisplay.Charts.Axes;
 
 
 namespace PMTAnalasysTool
