@@ -86,12 +86,13 @@ namespace PMTAnalasysTool
         {
             if (CurPolygonItem != null)
             {
-                // SingleOrDefault throws if more than one item has this index, which can happen
-                // after deletes followed by saves.
                 var item = PolygonItemsCollection.SingleOrDefault(p => p.Index == CurPolygonItem.Index);
                 if (item != null)
                 {
                     PolygonItemsCollection.Remove(item);
+                    // 重新编号 1..n，新增行的 Count + 1 始终不重复
+                    for (var i = 0; i < PolygonItemsCollection.Count; i++)
+                        PolygonItemsCollection[i].Index = i + 1;
                     //触发源列表数据集更改事件
                     NotifyTargetListChanged();
                 }

@@ -79,11 +79,13 @@ namespace PMTAnalasysTool
         {
             if (CurWeatherDataItem != null)
             {
-                // Duplicate indexes make SingleOrDefault throw.
                 var item = WeatherDataItemsCollection.SingleOrDefault(p => p.Index == CurWeatherDataItem.Index);
                 if (item != null)
                 {
                     WeatherDataItemsCollection.Remove(item);
+                    // 重新编号 1..n，新增行的 Count + 1 始终不重复
+                    for (var i = 0; i < WeatherDataItemsCollection.Count; i++)
+                        WeatherDataItemsCollection[i].Index = i + 1;
                     //触发源列表数据集更改事件
                     NotifyWeatherDataListChanged();
                 }
