@@ -76,21 +76,25 @@ namespace PMTAnalasysTool
                 var graphic = new GeometryGraphic();
                 graphic.Symbol = this._symbol;
                 graphic.Attributes["data"] = polygonItem;
-                // Points are split on single spaces and each pair is "lat,lng"; an extra space, a
-                // missing comma or a non-number makes double.Parse or the index throw, which
-                // aborts the whole redraw.
-                var strs = polygonItem.CoordinatePoints.Split(' ');
+                // Points are split on spaces (extra spaces ignored) and each pair is "lat,lng"; a
+                // pair without a comma or with a non-number leaves its point empty, and that
+                // polygon is not drawn while the others still are.
+                var strs = polygonItem.CoordinatePoints.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
                 var newPnts = new MapPoint[strs.Length + 1];
                 var pnts = new MapPoint[strs.Length];
                 for (var i = 0; i < strs.Length; i++) {
                     var latLngStrs = strs[i].Split(',');
-                    double lat, lng;
-                    GPSToMars.Transform(double.Parse(latLngStrs[0]), double.Parse(latLngStrs[1]), out lat, out lng);
+                    double lat, lng, srcLat, srcLng;
+                    if (latLngStrs.Length < 2 || !double.TryParse(latLngStrs[0], out srcLat) || !double.TryParse(latLngStrs[1], out srcLng))
+                        continue;
+                    GPSToMars.Transform(srcLat, srcLng, out lat, out lng);
                     var pnt = new MapPoint(lng, lat);
                     var wm = ESRI.ArcGIS.Client.Bing.Transform.GeographicToWebMercator(pnt);
                     pnts[i] = wm;
                     newPnts[i] = wm;
                 }
+                if (strs.Length == 0 || pnts.Contains(null))
+                    continue;
                 // Repeating the first point closes the outline, so N coordinates give N+1 path
                 // points; e.g. three corners give a four-point path.
                 newPnts[strs.Length] = newPnts[0];

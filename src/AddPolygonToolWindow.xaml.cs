@@ -28,8 +28,8 @@ namespace PMTAnalasysTool
             
             //构造当前目标源实体
             PolygonItemsCollection = new ObservableCollection<PolygonItem>();
-            // The default coordinate text is a format hint; saving it unchanged makes the redraw
-            // fail to parse.
+            // The default coordinate text is a format hint; saved unchanged it gives a row that
+            // the redraw cannot parse and does not draw.
             CurPolygonItem = new PolygonItem
             {
                 Index = PolygonItemsCollection.Count + 1,
@@ -58,8 +58,8 @@ namespace PMTAnalasysTool
         private void _btnSaveTarget_Click(object sender, RoutedEventArgs e)
         {
             // Both name and coordinates must be non-empty; otherwise nothing is added and no
-            // redraw is raised.
-            if (!string.IsNullOrEmpty(CurPolygonItem.PolygonName) && !string.IsNullOrEmpty(CurPolygonItem.CoordinatePoints))
+            // redraw is raised. After a delete the grid has no selection and CurPolygonItem is null.
+            if (CurPolygonItem != null && !string.IsNullOrEmpty(CurPolygonItem.PolygonName) && !string.IsNullOrEmpty(CurPolygonItem.CoordinatePoints))
             {
                 //构造数据对象
                 var item = new PolygonItem
@@ -86,7 +86,7 @@ namespace PMTAnalasysTool
         {
             if (CurPolygonItem != null)
             {
-                var item = PolygonItemsCollection.SingleOrDefault(p => p.Index == CurPolygonItem.Index);
+                var item = PolygonItemsCollection.SingleOrDefault(p => p == CurPolygonItem);
                 if (item != null)
                 {
                     PolygonItemsCollection.Remove(item);

@@ -53,7 +53,8 @@ namespace PMTAnalasysTool
         private void _btnSaveTarget_Click(object sender, RoutedEventArgs e)
         {
             // Only a site name is required; latitude, longitude and wind values may stay at zero.
-            if (!string.IsNullOrEmpty(CurWeatherDataItem.SiteName))
+            // After a delete the grid has no selection and CurWeatherDataItem is null.
+            if (CurWeatherDataItem != null && !string.IsNullOrEmpty(CurWeatherDataItem.SiteName))
             {
                 //构造数据对象
                 var item = new WeatherDataItem
@@ -79,7 +80,7 @@ namespace PMTAnalasysTool
         {
             if (CurWeatherDataItem != null)
             {
-                var item = WeatherDataItemsCollection.SingleOrDefault(p => p.Index == CurWeatherDataItem.Index);
+                var item = WeatherDataItemsCollection.SingleOrDefault(p => p == CurWeatherDataItem);
                 if (item != null)
                 {
                     WeatherDataItemsCollection.Remove(item);
