@@ -7,7 +7,6 @@ using ESRI.ArcGIS.Client.Geometry;
 using ESRI.ArcGIS.Client.Symbols;
 using LidarWare.Tools;
 using PMTAnalysLib;
-using GeometryGraphic = ESRI.ArcGIS.Client.Graphic;
 
 namespace PMTAnalasysTool
 {
@@ -68,12 +67,12 @@ namespace PMTAnalasysTool
             this._layer.Graphics.Clear();
             foreach (var polygonItem in this._wnd.PolygonItemsCollection)
             {
-                var polyline = new GeometryGraphic();
-                polyline.Symbol = new SimpleLineSymbol(polygonItem.BorderColor, polygonItem.BorderWidth);
+                var graphicLine = new Graphic();
+                graphicLine.Symbol = new SimpleLineSymbol(polygonItem.BorderColor, polygonItem.BorderWidth);
                 var geo = new Polyline();
-                polyline.Geometry = geo;
+                graphicLine.Geometry = geo;
 
-                var graphic = new GeometryGraphic();
+                var graphic = new Graphic();
                 graphic.Symbol = this._symbol;
                 graphic.Attributes["data"] = polygonItem;
                 // Points are split on spaces (extra spaces ignored) and each pair is "lat,lng"; a
@@ -104,7 +103,7 @@ namespace PMTAnalasysTool
                 geo.Paths.Add(new PointCollection(newPnts));
 
                 this._layer.Graphics.Add(graphic);
-                this._layer.Graphics.Add(polyline);
+                this._layer.Graphics.Add(graphicLine);
             }
         }
 

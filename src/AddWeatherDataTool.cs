@@ -8,7 +8,6 @@ using ESRI.ArcGIS.Client.Geometry;
 using ESRI.ArcGIS.Client.Symbols;
 using LidarWare.Tools;
 using PMTAnalysLib;
-using GeometryGraphic = ESRI.ArcGIS.Client.Graphic;
 
 namespace PMTAnalasysTool
 {
@@ -78,7 +77,7 @@ namespace PMTAnalasysTool
                 var pnt = new MapPoint(lng, lat);
                 var wm = ESRI.ArcGIS.Client.Bing.Transform.GeographicToWebMercator(pnt);
 
-                var graphic = new GeometryGraphic();
+                var graphic = new Graphic();
                 graphic.Symbol = this._symbol;
                 graphic.Attributes["data"] = weatherDataItem;
                 graphic.Geometry = wm;
@@ -86,7 +85,7 @@ namespace PMTAnalasysTool
 
                 // The text marker shares the point and data item with the direction marker and is
                 // added after it.
-                var graphicFont = new GeometryGraphic();
+                var graphicFont = new Graphic();
                 graphicFont.Symbol = this._fontSymbol;
                 graphicFont.Attributes["data"] = weatherDataItem;
                 graphicFont.Geometry = wm;
