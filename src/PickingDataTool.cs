@@ -141,11 +141,11 @@ namespace PMTAnalasysTool
             var glCenter = GPSToMars.ToMars(Graph.ScanInfo.Location);
             MapPoint ptCenter = new MapPoint(glCenter.Longitude, glCenter.Latitude);
             ptCenter = Bing.Transform.GeographicToWebMercator(ptCenter);
-            MapPoint ptScreen = Bing.Transform.WebMercatorToGeographic(ptMouse);
-            GeoLocation Mouse = new GeoLocation((float)ptScreen.X, (float)ptScreen.Y, (float)ptScreen.Z);
-            // GetDistance result is scaled by 1000 here; height and the profile X axis use this
-            // scaled value.
-            double distanceMouse = GeoHelper.GetDistance(Mouse, glCenter) * 1000;
+            MapPoint ptGeographic = Bing.Transform.WebMercatorToGeographic(ptMouse);
+            GeoLocation glMouse = new GeoLocation((float)ptGeographic.X, (float)ptGeographic.Y, (float)ptGeographic.Z);
+            // GetDistance gives kilometres; times 1000 gives the metres that the height, the tip
+            // and the profile X axis use.
+            double distanceMouse = GeoHelper.GetDistance(glMouse, glCenter) * 1000;
 
             // Height is the horizontal distance times the tangent of the profile pitch; for
             // example 1000 at pitch 30 degrees gives about 577.
@@ -165,8 +165,8 @@ namespace PMTAnalasysTool
                                  AlgrithmParams.Default,ref pr,false);
 
             //显示二维切面扫描
-            _tip.Attributes["Longitude"] = ptScreen.X;
-            _tip.Attributes["Latitude"] = ptScreen.Y;
+            _tip.Attributes["Longitude"] = ptGeographic.X;
+            _tip.Attributes["Latitude"] = ptGeographic.Y;
             _tip.Attributes["Height"] = height;
             // Adds the station altitude to the height above the instrument.
             _tip.Attributes["Altitude"] = height + Graph.ScanInfo.Location.Altitude; //相对海平面高度
@@ -230,26 +230,26 @@ namespace PMTAnalasysTool
         /// </summary>
         void FindData(LidarRawData data)
         {
-            Point[] Points = null;
+            Point[] points = null;
             if (Graph != null && Graph.DataSource != null && data != null)
             {
                 int xPos = Graph.RawDatas.Collection.IndexOf(data);
-                Points = new Point[Graph.DataSource.Height];
+                points = new Point[Graph.DataSource.Height];
                 if (Graph.DisplayMode == SectorDataGraphDisplayMode.Horizontal)
                 {
                     // Horizontal mode projects each bin onto the ground: bin j sits at (j + 1)
                     // times resolution times cos(pitch).
                     for (int j = 0; j < Graph.DataSource.Height; j++)
-                        Points[j] = new Point((j + 1) * data.Resolution * Math.Cos(data.Pitch * Math.PI / 180), Graph.DataSource.Data[xPos, j]);
+                        points[j] = new Point((j + 1) * data.Resolution * Math.Cos(data.Pitch * Math.PI / 180), Graph.DataSource.Data[xPos, j]);
                 }
                 else
                 {
                     // Vertical mode uses slant range: bin j sits at (j + 1) times resolution.
                     for (int j = 0; j < Graph.DataSource.Height; j++)
-                        Points[j] = new Point((j + 1) * data.Resolution, Graph.DataSource.Data[xPos, j]);
+                        points[j] = new Point((j + 1) * data.Resolution, Graph.DataSource.Data[xPos, j]);
                 }
             }
-            _wnd.DetailData = Points;
+            _wnd.DetailData = points;
         }
 
         public override void Active()
