@@ -33,10 +33,10 @@ namespace PMTAnalasysTool
                 // transitions.
                 if (_isEnable != value)
                 {
-                    bool oldV = value;
+                    bool oldValue = _isEnable;
                     _isEnable = value;
                     this.NotifyPropertyChanged("IsEnable");
-                    this.OnIsEnableChanged(oldV, value);
+                    this.OnIsEnableChanged(oldValue, value);
                 }
                        
             }
@@ -77,8 +77,7 @@ namespace PMTAnalasysTool
         {
             if (value != null)
             {
-                var colorValue = (System.Windows.Media.Color)value;
-                return new System.Windows.Media.SolidColorBrush(colorValue);
+                return new System.Windows.Media.SolidColorBrush((System.Windows.Media.Color)value);
             }
             else
                 return null;
